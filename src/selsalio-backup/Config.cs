@@ -6,6 +6,12 @@ namespace lg_backup
     {
         public ObservableCollection<BackupJob> backupJobs = new ObservableCollection<BackupJob>();
 
+        // Verbindung zum S3 Speicher
+        public string s3ServiceUrl;
+        public string s3BucketName;
+        public string s3AccessKey;
+        public string s3SecretKey;
+
         public Config() { }
     }
 }

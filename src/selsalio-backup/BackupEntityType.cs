@@ -1,0 +1,9 @@
+namespace lg_backup
+{
+    public enum BackupEntityType
+    {
+        email,
+        lexware,
+        office
+    }
+}

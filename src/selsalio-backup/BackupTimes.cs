@@ -1,0 +1,10 @@
+namespace lg_backup
+{
+    public enum BackupTimes
+    {
+        Autostart,
+        Daily,
+        Weekly,
+        Manuell
+    }
+}
