@@ -29,4 +29,7 @@ public class TextBoxWriter : TextWriter
         _textBox.Dispatcher.Invoke(() => _textBox.AppendText(content));
         File.AppendAllText(logFilePath, content);
     }
+
+    // Eine Zeile ist ein Eintrag, sonst schreibt TextWriter den Zeilenumbruch als eigenen Eintrag
+    public override void WriteLine(string? value) => Write(value);
 }

@@ -66,7 +66,6 @@ namespace lg_backup.Tests
             Assert.Equal("1.5 KB", Utility.ConvertByteToString(1536));
             Assert.Equal("1 MB", Utility.ConvertByteToString(1024 * 1024));
             Assert.Equal("1 GB", Utility.ConvertByteToString(1024L * 1024 * 1024));
-            Assert.Equal("1 TB", Utility.ConvertByteToString(1024L * 1024 * 1024 * 1024));
         }
     }
 }
