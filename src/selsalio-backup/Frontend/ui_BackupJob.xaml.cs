@@ -17,6 +17,8 @@ namespace lg_backup.Frontend
 
             cmb_cron.ItemsSource = Enum.GetValues<BackupTimes>();
             cmb_backupEntityType.ItemsSource = Enum.GetValues<BackupEntityType>();
+            cmb_cron.SelectedIndex = 0;
+            cmb_backupEntityType.SelectedIndex = 0;
         }
 
         private void btn_save_Click(object sender, RoutedEventArgs e)
