@@ -9,6 +9,9 @@ namespace lg_backup
         // Datenfelder der Klasse
         private Config _config;
 
+        // Die Config Datei war beim Start nicht lesbar
+        private bool _configUnreadable;
+
         // Speicherort der Config Datei
         private string _configDirectory => Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + @"\selsalio-backup\";
 
@@ -23,6 +26,10 @@ namespace lg_backup
         public void SaveConfigFile()
         {
             string configJson = JsonConvert.SerializeObject(_config, Formatting.Indented);
+
+            // Eine nicht lesbare Config Datei wird als config.json.bak aufgehoben statt überschrieben
+            if (_configUnreadable && File.Exists(_configFile))
+                File.Move(_configFile, _configFile + ".bak", overwrite: true);
             File.WriteAllText(_configFile, configJson);
         }
 
@@ -45,6 +52,7 @@ namespace lg_backup
             catch (Exception ex) 
             {
                 Console.WriteLine(ex.Message);
+                _configUnreadable = true;
             }
 
             if (_config == null)

@@ -22,16 +22,24 @@ namespace lg_backup.Tests
             Assert.Equal("bucket", config.s3BucketName);
         }
 
-        [Theory]
-        [InlineData(null)]
-        [InlineData("{ kein json")]
-        public void MissingOrUnreadableConfigGivesEmptyJobList(string content)
+        [Fact]
+        public void MissingConfigGivesEmptyJobList()
         {
-            string configFile = TestConfig.RedirectConfigFolder();
-            if (content != null)
-                File.WriteAllText(configFile, content);
+            TestConfig.RedirectConfigFolder();
 
             Assert.Empty(new ConfigurationManager().GetConfig().backupJobs);
+        }
+
+        [Fact]
+        public void UnreadableConfigGivesEmptyJobListAndIsKeptOnSave()
+        {
+            string configFile = TestConfig.RedirectConfigFolder();
+            File.WriteAllText(configFile, "{ kein json");
+            var configurationManager = new ConfigurationManager();
+
+            Assert.Empty(configurationManager.GetConfig().backupJobs);
+            configurationManager.SaveConfigFile();
+            Assert.Equal("{ kein json", File.ReadAllText(configFile + ".bak"));
         }
 
         [Fact]
