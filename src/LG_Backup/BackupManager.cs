@@ -13,7 +13,8 @@ namespace lg_backup
 
         private async void RunAutostartBackups()
         {
-            foreach(BackupJob job in Utility.ConfigurationManager.GetConfig().backupJobs)
+            // Über eine Kopie der Liste, da Jobs während der Sicherung hinzugefügt oder gelöscht werden können
+            foreach(BackupJob job in Utility.ConfigurationManager.GetConfig().backupJobs.ToList())
             {
                 if (job.enabled)
                 {
@@ -33,7 +34,7 @@ namespace lg_backup
                                 isValidRun = true;
                             break;
                         case BackupTimes.Manuell:
-                            isValidRun = true;
+                            isValidRun = false;
                             break;
                         default:
                             isValidRun = false;
