@@ -49,7 +49,6 @@ namespace lg_backup
 
         public async Task<bool> RunBackup(BackupJob job)
         {
-            string source = job.source;
             var zipName = job.name.Replace(" ", "-") + ".zip";
             string destination = Path.GetTempPath() + @"selsalio-backup\" + zipName;
             try
@@ -74,7 +73,7 @@ namespace lg_backup
                         }
                     });
 
-                    if(source.EndsWith("/") || source.EndsWith(@"\"))
+                    if(job.source.EndsWith("/") || job.source.EndsWith(@"\"))
                     {
                         Application.Current.Dispatcher.BeginInvoke(() =>
                         {
